@@ -50,7 +50,7 @@ public class MusicManager : MonoBehaviour
             MusicPlayer.clip = WardenTheme;
             MusicPlayer.Play();
         }
-        else
+        else if (SceneManager.GetActiveScene().buildIndex != 0 && SceneManager.GetActiveScene().buildIndex != 10 && SceneManager.GetActiveScene().buildIndex != 20 && SceneManager.GetActiveScene().buildIndex != 30)
         {
             if (MusicPlayer.clip != Ambience)
             {

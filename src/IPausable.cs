@@ -1,0 +1,8 @@
+/// <summary>
+/// A component that PauseManager tells when the game pauses and resumes.
+/// </summary>
+public interface IPausable
+{
+    void OnPause();
+    void OnUnPause();
+}

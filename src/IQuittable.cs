@@ -1,0 +1,7 @@
+/// <summary>
+/// A component that quits when the user presses the quit button.
+/// </summary>
+public interface IQuittable
+{
+    void OnQuit();
+}
