@@ -84,7 +84,7 @@ namespace Example
                 var gun = player.GetComponent<GunLogic>();
                 Console.WriteLine("player at " + player.transform.position + ", health " + gun.health + ", gun " + player.GetComponent<Player>().GunID + ", ammo " + gun.ammo);
             }
-            Console.WriteLine("enemies left " + GameObject.FindGameObjectsWithTag("Enemy").Length);
+            Console.WriteLine("enemies left " + GameObject.FindGameObjectsWithTag("Enemy").Length + ", explosives " + GameObject.FindGameObjectsWithTag("Explosive").Length + ", blocks and walls " + GameObject.FindGameObjectsWithTag("Deletable").Length);
             Console.WriteLine("prefs " + string.Join(", ", new[] { "SavedLevel", "SavedChapter", "Gamemode", "Weapon", "Music", "Yaxis", "Graphics", "Cheat1", "Cheat2", "Cheat3", "Cheat4" }
                 .Select(k => k + " " + PlayerPrefs.GetInt(k))) + ", Health " + PlayerPrefs.GetFloat("Health") + ", Sensitivity " + PlayerPrefs.GetFloat("Sensitivity"));
         }

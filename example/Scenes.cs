@@ -128,7 +128,7 @@ namespace Example
         {
             var root = Host.Prefab("DeadEnemy");
             var bone = Make("Bone", Vector3.zero, Make("Ragdoll", Vector3.zero, Make("Body", Vector3.zero, root.transform).transform).transform, "DeadEnemy");
-            Box(bone, new Vector3(1, 0.5f, 2));
+            Box(bone, new Vector3(1, 0.5f, 2), true);
             return root;
         }
 
@@ -177,7 +177,7 @@ namespace Example
             return bullet;
         }
 
-        /// <summary>The player with its camera, guns, HUD, pause menu and death menu.</summary>
+        /// <summary>The player with its camera, guns and HUD.</summary>
         static GameObject Player(GameObject deathMenu)
         {
             var player = Make("Player", new Vector3(0, 1, 0), null, "Player");
@@ -231,7 +231,11 @@ namespace Example
             gunLogic.Crosshair = Add<Image>("PlayerCrosshair", hud.transform);
             gunLogic.Bullet = Bullet("Bullet", "Untagged", 100);
             gunLogic.DeathMenu = deathMenu;
+            return player;
+        }
 
+        static void Pause(GameObject deathMenu)
+        {
             var pause = Add<PauseManager>("PauseManager");
             pause.pausable = Make("Pausable", Vector3.zero);
             pause.pausable.AddComponent<TimePause>();
@@ -239,7 +243,6 @@ namespace Example
             pause.pauseCanvas = Add<Canvas>("PauseCanvas");
             pause.pauseCanvas.gameObject.AddComponent<Animator>();
             pause.DeathMenu = deathMenu;
-            return player;
         }
 
         static GameObject DeathMenu()
@@ -253,7 +256,9 @@ namespace Example
         {
             Music();
             Ground();
-            Player(DeathMenu());
+            var deathMenu = DeathMenu();
+            Player(deathMenu);
+            Pause(deathMenu);
             Enemy("Enemy1", new Vector3(0, 1, 10));
             Enemy("Enemy2", new Vector3(4, 1, 10));
 
