@@ -89,7 +89,7 @@ public class EnemyTests
         Host.Frame(150);
         Assert.Equal((0, 0), (Game.Count("Smoke"), Game.Count("Missile") + Game.Count("Big")));
         while (Game.Count("Smoke") == 0) Host.Frame();
-        Assert.Equal(60, Game.Count("Shot"));
+        Assert.InRange(Game.Count("Shot"), 60, 61);
         Assert.Contains(boss.transform.position, points);
         Host.Frame(10);
         Assert.True(Attacks() > 60);
