@@ -29,12 +29,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object =>
             Host.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            var root = Root(original);
-            return Instantiate(original, root.transform.position, root.transform.rotation);
-        }
-
         // Copies the whole object tree, pointing references inside it at the copies.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -75,7 +69,6 @@ namespace UnityEngine
             n.transform.SetParent(parent);
             n.transform.localPosition = g.transform.localPosition;
             n.transform.localRotation = g.transform.localRotation;
-            n.transform.localScale = g.transform.localScale;
             foreach (var c in g.components.Where(c => !(c is Transform)))
             {
                 var k = (Component)c.MemberwiseClone();
@@ -183,7 +176,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Host.routines.RemoveAll(r => r.owner == this);
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
     }
 
@@ -216,7 +208,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         Quaternion local = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
@@ -287,7 +278,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time => (float)Host.time;
         public static float fixedDeltaTime => Host.Step;
-        public static float realtimeSinceStartup => (float)Host.realtime;
     }
 
     public static class Debug

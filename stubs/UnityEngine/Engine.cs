@@ -106,7 +106,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; } = true;
-        public void Play() => isPlaying = true;
         public void Stop(bool withChildren = true)
         {
             isPlaying = false;
