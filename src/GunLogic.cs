@@ -91,7 +91,7 @@ public class GunLogic : MonoBehaviour
         }
         weapon = Guns[n - 1].GetComponent<PlayerCombat>();
         ammo = weapon.Ammo;
-        GetComponent<Player>().GunID = n;
+        Player.GunID = n;
     }
 
     IEnumerator Reload()
