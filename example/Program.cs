@@ -2,8 +2,10 @@
 // from standard input, one a line, each running frames; see README.md for the commands.
 using System;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Example
@@ -54,6 +56,13 @@ namespace Example
                     Call(words[1], words[2], words.Length > 3 ? int.Parse(words[3]) : (int?)null);
                     Host.Frame();
                     break;
+                case "set":
+                    Set(words[1], words[2]);
+                    Host.Frame();
+                    break;
+                case "show":
+                    Show(words[1]);
+                    break;
                 case "wait":
                     Host.Frame(Count(words, 1));
                     break;
@@ -75,9 +84,35 @@ namespace Example
             component.GetType().GetMethod(method).Invoke(component, argument == null ? null : new object[] { argument.Value });
         }
 
+        /// <summary>Sets a toggle or a slider on an active object, as clicking or dragging it does.</summary>
+        static void Set(string objectName, string value)
+        {
+            var target = GameObject.Find(objectName);
+            if (target?.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = bool.Parse(value);
+            else if (target?.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(value);
+            else throw new ArgumentException(objectName);
+        }
+
+        /// <summary>Tells whether an object shows and the value of each UI control on it.</summary>
+        static void Show(string objectName)
+        {
+            var target = Host.Find(objectName) ?? throw new ArgumentException(objectName);
+            var line = objectName + (target.activeInHierarchy ? " shows" : " is hidden") + " at " + target.transform.position;
+            foreach (var c in target.GetComponents(typeof(MonoBehaviour)))
+            {
+                if (c is Button button) line += ", interactable " + button.interactable;
+                if (c is Toggle toggle) line += ", isOn " + toggle.isOn;
+                if (c is Slider slider) line += ", value " + slider.value;
+                if (c is TextMeshProUGUI text) line += ", text " + text.text;
+                if (c is Image image) line += $", colour ({image.color.r}, {image.color.g}, {image.color.b}, {image.color.a})";
+            }
+            Console.WriteLine(line);
+        }
+
         static void State()
         {
-            Console.WriteLine("scene " + SceneManager.GetActiveScene().buildIndex + ", time scale " + Time.timeScale + ", cursor " + Cursor.lockState);
+            Console.WriteLine("scene " + SceneManager.GetActiveScene().buildIndex + ", time scale " + Time.timeScale + ", cursor " + Cursor.lockState
+                + ", full screen " + Screen.fullScreen + ", quality level " + QualitySettings.GetQualityLevel());
             var player = GameObject.FindGameObjectWithTag("Player");
             if (player != null)
             {

@@ -20,8 +20,15 @@ namespace Example
             hooked = true;
             SceneManager.sceneLoaded += (scene, mode) =>
             {
-                if (scene.buildIndex == 0) Menu();
-                else if (scene.buildIndex == 32) Creator();
+                int i = scene.buildIndex;
+                if (i == 0) Menu();
+                else if (i == 32) Creator();
+                else if (i == 31) Epilogue();
+                else if (i == 10) MissileMan();
+                else if (i == 20) Skybase();
+                else if (i == 30) Warden();
+                else if (i == 41) UltimateWarden();
+                else if (i >= 33 && i <= 38) Arena();
                 else Level();
             };
         }
@@ -140,8 +147,7 @@ namespace Example
             var z = enemy.AddComponent<zomiebehavior>();
             z.health = 10;
             z.DeadEnemy = DeadBody();
-            z.DamageParticle = Host.Prefab("Blood");
-            z.DamageParticle.AddComponent<ParticleSystem>();
+            z.DamageParticle = Effect("Blood");
             z.hurt = Clip("EnemyHurt");
             return enemy;
         }
@@ -166,15 +172,30 @@ namespace Example
             logic.Rigidbody = body;
             logic.BulletSpeed = speed;
             logic.EnemyBullet = tag == "EnemyBullet";
-            logic.Impact = Host.Prefab("Impact");
+            logic.Impact = Effect("Impact");
             logic.hurt = Clip("Hit");
-            var nuke = Host.Prefab("Nuke");
-            nuke.tag = "Explosion";
-            nuke.AddComponent<Rigidbody>().useGravity = false;
-            nuke.AddComponent<DeactivateCollider>().col = nuke.AddComponent<SphereCollider>();
-            nuke.GetComponent<SphereCollider>().radius = 3;
-            logic.Nuke = nuke;
+            logic.Nuke = Blast("Nuke");
             return bullet;
+        }
+
+        /// <summary>An effect prefab that stops its particles after a while.</summary>
+        static GameObject Effect(string name)
+        {
+            var effect = Host.Prefab(name);
+            effect.AddComponent<ParticleSystem>();
+            effect.AddComponent<CFX_AutoStopLoopedEffect>();
+            return effect;
+        }
+
+        /// <summary>An explosion that hurts what it touches in its first moment.</summary>
+        static GameObject Blast(string name)
+        {
+            var blast = Effect(name);
+            blast.tag = "Explosion";
+            blast.AddComponent<Rigidbody>().useGravity = false;
+            blast.AddComponent<DeactivateCollider>().col = blast.AddComponent<SphereCollider>();
+            blast.GetComponent<SphereCollider>().radius = 3;
+            return blast;
         }
 
         /// <summary>The player with its camera, guns and HUD.</summary>
@@ -200,7 +221,7 @@ namespace Example
             logic.GroundCheck = Make("GroundCheck", new Vector3(0, -1, 0), player.transform).transform;
             logic.groundMask = 1 << 8;
             logic.JumpPadHeight = 3;
-            logic.JumpPadExplosion = Host.Prefab("Explosion");
+            logic.JumpPadExplosion = Effect("Explosion");
             logic.CameraBob = bob;
             logic.Music = Music();
             logic.GunLogic = gunLogic;
@@ -252,20 +273,25 @@ namespace Example
             return menu;
         }
 
-        static void Level()
+        /// <summary>What every level, arena and boss scene holds: ground, player, death menu and pause.</summary>
+        static global::Player Stage()
         {
             Music();
             Ground();
             var deathMenu = DeathMenu();
-            Player(deathMenu);
+            var player = Player(deathMenu).GetComponent<global::Player>();
             Pause(deathMenu);
+            return player;
+        }
+
+        static void Level()
+        {
+            Stage();
             Enemy("Enemy1", new Vector3(0, 1, 10));
             Enemy("Enemy2", new Vector3(4, 1, 10));
 
-            var zone = Make("DetectionZone", new Vector3(0, 2, 10), null, "DetectionZone");
-            Box(zone, new Vector3(40, 8, 40), true);
             var sniper = Enemy("Sniper", new Vector3(-15, 1, 0)).AddComponent<SniperEnemy>();
-            sniper.Detection = zone.AddComponent<DetectionZone>();
+            sniper.Detection = Zone();
             sniper.Chest = Make("Chest", new Vector3(0, 0.5f, 0), sniper.transform).transform;
             sniper.GunTransform = Make("Gun", new Vector3(0, 0, 1), sniper.Chest).transform;
             sniper.MuzzleFlash = Make("MuzzleFlash", Vector3.zero, sniper.Chest);
@@ -280,6 +306,125 @@ namespace Example
             pickup.AddComponent<PickupLogic>().weapon = "UZI";
             Pad("JumpPad", "JumpPad", new Vector3(-4, 0.25f, 3));
             Pad("Finish", "Finish", new Vector3(0, 0.25f, 20));
+        }
+
+        static void Arena()
+        {
+            Stage().IsArenaPlayer = true;
+            for (int i = 0; i < 3; i++) Enemy("Enemy" + (i + 1), new Vector3(6 * i - 6, 1, 10));
+            Box(Make("Explosive", new Vector3(0, 0.5f, 5), null, "Explosive"), Vector3.one);
+            var arena = Add<ArenaInfo>("ArenaInfo");
+            arena.EnemyText = Add<TextMeshProUGUI>("EnemyCount");
+            arena.Finish = Pad("Finish", "Finish", new Vector3(0, 0.25f, 20));
+            arena.Finish.SetActive(false);
+            arena.Victory = Clip("Victory");
+        }
+
+        /// <summary>A boss: an enemy with its health bar and name shown.</summary>
+        static GameObject Boss(string name, Vector3 position)
+        {
+            Pad("Finish", "Finish", new Vector3(0, 0.25f, 20));
+            var boss = Enemy(name, position);
+            var z = boss.GetComponent<zomiebehavior>();
+            z.health = 50;
+            z.ShowHealth = true;
+            z.HealthDisplay = Add<Slider>("BossHealthBar");
+            z.HealthDisplay.value = z.health;
+            var title = Add<TextMeshProUGUI>("BossName");
+            title.text = name;
+            z.BossName = title.gameObject;
+            return boss;
+        }
+
+        static void BossMusic(string name)
+        {
+            var music = Add<BossMusic>("BossMusic");
+            music.source = music.gameObject.AddComponent<AudioSource>();
+            music.opening = Clip(name + "BossOpening");
+            music.fight = Clip(name + "BossFight");
+            music.openingLength = 5;
+        }
+
+        static DetectionZone Zone()
+        {
+            var zone = Make("DetectionZone", new Vector3(0, 2, 10), null, "DetectionZone");
+            Box(zone, new Vector3(40, 8, 40), true);
+            return zone.AddComponent<DetectionZone>();
+        }
+
+        /// <summary>A homing missile that explodes where it hits.</summary>
+        static GameObject Missile()
+        {
+            var missile = Host.Prefab("Missile");
+            missile.AddComponent<Rigidbody>().useGravity = false;
+            Box(missile, new Vector3(0.3f, 0.3f, 0.6f), true);
+            var logic = missile.AddComponent<MissileLogic>();
+            logic.Speed = 0.2f;
+            logic.Explosion = Blast("MissileExplosion");
+            logic.ExplosionNoise = Clip("MissileExplosion");
+            return missile;
+        }
+
+        /// <summary>Adds a shooting boss script and sets the parts that those scripts share by name.</summary>
+        static T Gunner<T>(GameObject boss) where T : Component
+        {
+            var script = boss.AddComponent<T>();
+            var chest = Make("Chest", new Vector3(0, 0.5f, 0), boss.transform).transform;
+            var flash = Make("MuzzleFlash", Vector3.zero, chest);
+            flash.SetActive(false);
+            var shot = Bullet("ExplosiveShot", "EnemyBullet", 20);
+            shot.GetComponent<PlayerBullet>().Impact = Blast("ShotExplosion");
+            var parts = new (string, object)[]
+            {
+                ("Chest", chest), ("GunTransform", Make("Gun", new Vector3(0, 0, 1), chest).transform), ("MuzzleFlash", flash),
+                ("projectile", Bullet("BossBullet", "EnemyBullet", 50)), ("Missile", Missile()), ("ExplosiveProjectile", shot),
+                ("Smoke", Effect("Smoke")), ("ShootSound", Clip(boss.name + "Shot")), ("AttackCoolDown", 2f)
+            };
+            foreach (var (field, value) in parts) typeof(T).GetField(field)?.SetValue(script, value);
+            return script;
+        }
+
+        static GameObject[] Points(string tag)
+        {
+            var points = new GameObject[3];
+            for (int i = 0; i < 3; i++) points[i] = Make("TeleportPoint" + i, new Vector3(10 * i - 10, 1, 15), null, tag);
+            return points;
+        }
+
+        static void MissileMan()
+        {
+            Stage();
+            Boss("MissileMan", new Vector3(0, 1, 12));
+            BossMusic("MissileMan");
+        }
+
+        static void Skybase()
+        {
+            Stage();
+            Gunner<SkybaseCore>(Boss("SkybaseCore", new Vector3(0, 1, 12))).Detection = Zone();
+        }
+
+        static void Warden()
+        {
+            Stage();
+            var warden = Gunner<global::Warden>(Boss("Warden", new Vector3(0, 1, 12)));
+            warden.Detection = Zone();
+            warden.TeleportPoints = Points("Untagged");
+        }
+
+        static void UltimateWarden()
+        {
+            Stage();
+            Points("TPPoint");
+            Gunner<global::UltimateWarden>(Boss("UltimateWarden", new Vector3(0, 1, 12)));
+            BossMusic("UltimateWarden");
+        }
+
+        static void Epilogue()
+        {
+            Music();
+            Make("Main Camera", new Vector3(0, 1, -10), null, "MainCamera").AddComponent<Camera>();
+            Add<global::Epilogue>("Epilogue").fade = Add<Animator>("Fade");
         }
 
         static void Creator()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class CombatTests
+public class CombatTests : Checked
 {
     static Vector3 At => Game.Player.transform.position;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class CreatorTests
+public class CreatorTests : Checked
 {
     [Fact]
     public void MapCreatorPlacesDeletesTestPlaysAndReturns()

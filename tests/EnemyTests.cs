@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class EnemyTests
+public class EnemyTests : Checked
 {
     static Vector3 At => Game.Player.transform.position;
 

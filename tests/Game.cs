@@ -8,6 +8,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>Fails a test in which a script threw.</summary>
+public class Checked : IDisposable
+{
+    public void Dispose() => Assert.Equal(0, Host.Errors);
+}
+
 static class Game
 {
     public static void Load(int scene, params (string key, object value)[] prefs)

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class LevelTests
+public class LevelTests : Checked
 {
     static Vector3 At => Game.Player.transform.position;
 
@@ -97,13 +97,15 @@ public class LevelTests
         Assert.Equal(5, PlayerPrefs.GetInt("SavedLevel"));
         Game.Load(33, ("Gamemode", 1), ("SavedLevel", 3));
         Assert.Equal(3, PlayerPrefs.GetInt("SavedLevel"));
-        Game.Load(5, ("Gamemode", 2), ("SavedLevel", 3));
+        Game.Load(5, ("Gamemode", 2), ("Weapon", 1), ("SavedLevel", 3));
         Assert.Equal(3, PlayerPrefs.GetInt("SavedLevel"));
     }
 
     static int Finish(int scene, params (string, object)[] prefs)
     {
         Game.Load(scene, prefs);
+        foreach (var tag in new[] { "Enemy", "Explosive" })
+            foreach (var g in GameObject.FindGameObjectsWithTag(tag)) Object.Destroy(g);
         Game.Player.transform.position = new Vector3(0, 1.6f, 20);
         Host.Frame(10);
         Assert.Equal(scene, SceneManager.GetActiveScene().buildIndex);
@@ -117,11 +119,11 @@ public class LevelTests
         Assert.Equal(2, Finish(1, ("Gamemode", 1)));
         Assert.Equal(2, PlayerPrefs.GetInt("SavedLevel"));
         Assert.Equal(0, Finish(38, ("Gamemode", 1)));
-        Assert.Equal(0, Finish(10, ("Gamemode", 2), ("Health", 20f)));
+        Assert.Equal(0, Finish(10, ("Gamemode", 2), ("Weapon", 1), ("Health", 20f)));
         Assert.Equal(1, PlayerPrefs.GetInt("SavedChapter"));
-        Assert.Equal(0, Finish(10, ("Gamemode", 2), ("Health", 20f), ("SavedChapter", 2)));
+        Assert.Equal(0, Finish(10, ("Gamemode", 2), ("Weapon", 1), ("Health", 20f), ("SavedChapter", 2)));
         Assert.Equal(2, PlayerPrefs.GetInt("SavedChapter"));
-        Assert.Equal(0, Finish(20, ("Gamemode", 2), ("Health", 20f)));
+        Assert.Equal(0, Finish(20, ("Gamemode", 2), ("Weapon", 1), ("Health", 20f)));
         Assert.Equal(2, PlayerPrefs.GetInt("SavedChapter"));
         Assert.Equal(11, Finish(10, ("Gamemode", 1)));
     }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using System.Linq;
 using Xunit;
 
-public class MenuTests
+public class MenuTests : Checked
 {
     [Fact]
     public void MainMenuStartsFreshAndEachScreenPlaysItsSoundAndTrigger()

@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class PartsTests
+public class PartsTests : Checked
 {
     static AudioClip Playing => GameObject.Find("MusicManager").GetComponent<AudioSource>().clip;
 
@@ -89,7 +89,7 @@ public class PartsTests
     {
         Game.Load(1);
         Game.Player.SetActive(false);
-        var fly = Game.Add<FlyCameraBehaviour>("Fly", Vector3.zero);
+        var fly = Game.Add<FlyCameraBehaviour>("Fly", Vector3.zero, f => f.tag = "MainCamera");
         Host.Frame();
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         foreach (var (key, distance) in new[] { (KeyCode.None, 10f), (KeyCode.LeftShift, 30f), (KeyCode.LeftAlt, 2.5f) })

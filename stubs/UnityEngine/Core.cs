@@ -98,7 +98,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -156,8 +155,6 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component[] GetComponents(Type t) => go.GetComponents(t);
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         internal virtual void Cloned() { }
     }
 
@@ -200,7 +197,7 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component
     {
@@ -209,11 +206,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         Quaternion local = Quaternion.identity;
 
-        public Transform parent
-        {
-            get => up_;
-            set => SetParent(value);
-        }
+        public Transform parent => up_;
 
         public void SetParent(Transform p)
         {
@@ -250,15 +243,9 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? rotation * translation : translation;
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += rotation * translation;
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => Rotate(eulers.x, eulers.y, eulers.z, relativeTo);
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
-        {
-            var q = Quaternion.Euler(x, y, z);
-            if (relativeTo == Space.Self) localRotation = local * q;
-            else rotation = q * rotation;
-        }
+        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => localRotation = local * Quaternion.Euler(x, y, z);
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             var q = Quaternion.AngleAxis(angle, axis);

@@ -9,10 +9,10 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Mouse0, Mouse1, Mouse2, Space, Escape, Return, Home, LeftShift, RightShift, LeftAlt, RightAlt,
+        None, Mouse0, Mouse1, Space, Escape, Home, LeftShift, RightShift, LeftAlt, RightAlt,
         UpArrow, DownArrow, LeftArrow, RightArrow,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8,
+        A, C, D, E, H, P, Q, R, S, W
     }
 
     public static class Input
@@ -74,15 +74,20 @@ namespace UnityEngine
         public AudioClip(string name) { this.name = name; }
     }
 
+    /// <summary>Only an enabled source on an active object plays; enabled, it plays its clip, as
+    /// Play On Awake does. Nothing is heard after it is disabled.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
-            Host.Say("sound " + (clip == null ? "(none)" : clip.name));
+            if (live) Host.Say("sound " + (clip == null ? "(none)" : clip.name));
+        }
+
+        void OnEnable()
+        {
+            if (clip != null) Play();
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) =>
@@ -115,7 +120,7 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
@@ -154,7 +159,7 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {

@@ -6,13 +6,12 @@ using System.Linq;
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionType { Value, Button, PassThrough }
+    public enum InputActionType { Value, Button }
 
     public class InputActionMap
     {
         readonly List<InputAction> actions = new List<InputAction>();
-        public string name { get; }
-        public InputActionMap(string name = null) { this.name = name; }
+        public InputActionMap(string name = null) { }
 
         public InputAction AddAction(string name, InputActionType type = InputActionType.Value, string binding = null)
         {
@@ -58,10 +57,7 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public struct CallbackContext
-        {
-            public InputAction action { get; internal set; }
-        }
+        public struct CallbackContext { }
 
         static KeyCode Key(string path) =>
             Enum.TryParse<KeyCode>(path.Substring(path.IndexOf('/') + 1), true, out var k) ? k : KeyCode.None;
@@ -86,7 +82,7 @@ namespace UnityEngine.InputSystem
             foreach (var a in enabledActions.ToList())
                 if (a.enabled && a.type == InputActionType.Button && a.bindings.Any(b => Input.GetKeyDown(Key(b))))
                 {
-                    try { a.performed?.Invoke(new CallbackContext { action = a }); }
+                    try { a.performed?.Invoke(new CallbackContext()); }
                     catch (Exception e) { Host.Say("error " + e); }
                 }
         }

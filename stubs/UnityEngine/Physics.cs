@@ -10,11 +10,10 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger;
-        public Vector3 center;
         internal virtual Vector3 Half => new Vector3(0.5f, 0.5f, 0.5f);
         internal bool Live => enabled && !Dead && gameObject.activeInHierarchy;
-        internal Vector3 Min => transform.position + center - Half;
-        internal Vector3 Max => transform.position + center + Half;
+        internal Vector3 Min => transform.position - Half;
+        internal Vector3 Max => transform.position + Half;
 
         // The object that moves this collider: a Rigidbody or CharacterController on it or above it.
         internal Component Body
@@ -69,7 +68,7 @@ namespace UnityEngine
         public GameObject gameObject => collider.gameObject;
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -80,14 +79,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            float dt = Time.fixedDeltaTime;
-            velocity += mode switch
-            {
-                ForceMode.Force => force * dt / mass,
-                ForceMode.Acceleration => force * dt,
-                ForceMode.Impulse => force / mass,
-                _ => force
-            };
+            velocity += mode == ForceMode.Force ? force * Time.fixedDeltaTime / mass : force;
         }
         public void AddRelativeForce(float x, float y, float z) => AddForce(transform.rotation * new Vector3(x, y, z));
     }
@@ -96,15 +88,12 @@ namespace UnityEngine
     {
         public Collider collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -224,7 +213,7 @@ namespace UnityEngine
                 if (near <= far && near <= best)
                 {
                     best = (float)near;
-                    hitInfo = new RaycastHit { collider = c, distance = best, point = ray.origin + ray.direction * best };
+                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * best };
                 }
             }
             return hitInfo.collider != null;
