@@ -119,21 +119,20 @@ public class CombatTests : Checked
     [Fact]
     public void EnemiesTakeDamageOnTheirBossBarAndDieIntoOneBodyWhicheverPathKillsThem()
     {
-        Game.Load(1);
-        var enemy = Game.Get<zomiebehavior>("Enemy1");
-        enemy.ShowHealth = true;
-        enemy.HealthDisplay = GameObject.Find("HealthBar").GetComponent<UnityEngine.UI.Slider>();
-        enemy.BossName = GameObject.Find("PlayerCrosshair");
-        enemy.TakeDamage(4);
-        Assert.Equal(6, enemy.HealthDisplay.value);
+        Game.Load(10);
+        var boss = Game.Get<zomiebehavior>("MissileMan");
+        boss.TakeDamage(4);
+        Assert.Equal(46, boss.HealthDisplay.value);
         Assert.NotNull(GameObject.Find("Blood(Clone)"));
-        enemy.TakeDamage(6);
-        enemy.InstantDeath();
+        boss.TakeDamage(46);
+        boss.InstantDeath();
         Host.Frame();
-        Assert.False(enemy.BossName.activeSelf);
-        Assert.Null(GameObject.Find("Enemy1"));
+        Assert.False(boss.BossName.activeSelf);
+        Assert.Null(GameObject.Find("MissileMan"));
         Assert.Equal(1, Game.Count("DeadEnemy"));
 
+        Game.Load(1);
+        Game.Get<zomiebehavior>("Enemy1").InstantDeath();
         var other = Game.Get<zomiebehavior>("Enemy2");
         other.health = 0;
         other.InstantDeath();

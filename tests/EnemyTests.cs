@@ -6,26 +6,7 @@ public class EnemyTests : Checked
 {
     static Vector3 At => Game.Player.transform.position;
 
-    static DetectionZone Zone(Vector3 position)
-    {
-        var zone = Game.Add<DetectionZone>("Zone", position);
-        Game.Box(zone, 6, true, "DetectionZone");
-        Host.Frame();
-        return zone;
-    }
-
-    static T Boss<T>(Vector3 position, System.Action<T> setup) where T : MonoBehaviour => Game.Add<T>("Boss", position, b =>
-    {
-        foreach (var (field, value) in new (string, object)[] {
-            ("Chest", new GameObject("Chest").transform), ("GunTransform", new GameObject("Gun").transform),
-            ("MuzzleFlash", new GameObject("Flash")), ("projectile", Game.Prefab("Shot")), ("Missile", Game.Prefab("Missile")),
-            ("ExplosiveProjectile", Game.Prefab("Big")), ("Smoke", Game.Prefab("Smoke")), ("ShootSound", new AudioClip("Shoot")), ("AttackCoolDown", 0.5f) })
-            typeof(T).GetField(field)?.SetValue(b, value);
-        setup(b);
-    });
-
-    static GameObject[] Points(string tag = "Untagged") =>
-        Enumerable.Range(0, 3).Select(i => new GameObject("Point" + i) { tag = tag }).Select((p, i) => { p.transform.position = new Vector3(10 * i, 1, 30); return p; }).ToArray();
+    static int Shots(string boss) => Game.Heard("sound " + boss + "Shot");
 
     [Fact]
     public void SniperFacesThePlayerAndFiresOncePerCycleWhileThePlayerIsInItsZone()
@@ -43,59 +24,46 @@ public class EnemyTests : Checked
     }
 
     [Fact]
-    public void SkybaseCoreAlternatesMinigunBurstsAndTwoMissilesWhileDetected()
+    public void SkybaseCoreAlternatesTwoMissilesAndTenShotBurstsWhileThePlayerIsDetectedAndAlive()
     {
-        Game.Load(1);
-        var zone = Zone(At);
-        var core = Boss<SkybaseCore>(new Vector3(0, 1, 15), b => b.Detection = zone);
-        Host.Frame(55);
-        Assert.Equal((10, 0), (Game.Count("Shot"), Game.Count("Missile")));
-        Host.Frame(50);
-        Assert.Equal((10, 2), (Game.Count("Shot"), Game.Count("Missile")));
-        Host.Frame(100);
-        Assert.Equal(20, Game.Count("Shot"));
-        zone.Detected = false;
-        Host.Frame(200);
-        Assert.Equal((20, 2), (Game.Count("Shot"), Game.Count("Missile")));
+        Game.Load(20);
+        Host.Frame(170);
+        Assert.Equal((2, 10f), (Shots("SkybaseCore"), Game.Gun.health));
+        Host.Frame(500);
+        Assert.Equal((2, 0f), (Shots("SkybaseCore"), Game.Gun.health));
+
+        Game.Load(20, ("Cheat4", 1));
+        Host.Frame(300);
+        Assert.Equal(12, Shots("SkybaseCore"));
+        Game.Player.transform.position = new Vector3(0, 1, -40);
+        Host.Frame(500);
+        Assert.Equal(12, Shots("SkybaseCore"));
     }
 
     [Fact]
-    public void WardenTeleportsBeforeEachAttackInTurnWhileDetected()
+    public void WardenStaysUntilDetectedThenTeleportsBeforeEachAttackInTurn()
     {
-        Game.Load(1);
-        var points = Points();
-        var warden = Boss<Warden>(new Vector3(0, 1, 15), b => { b.Detection = Zone(At); b.TeleportPoints = points; });
-        Host.Frame(2);
-        Assert.Equal(points[1].transform.position, warden.transform.position);
-        Host.Frame(233);
-        Assert.Equal((30, 3), (Game.Count("Shot"), Game.Count("Missile")));
-        Assert.Equal(points[0].transform.position, warden.transform.position);
-        Host.Frame(45);
-        Assert.Equal(points[2].transform.position, warden.transform.position);
-        Assert.Equal(1, Game.Count("Big"));
-
-        var idle = Boss<Warden>(new Vector3(0, 1, 15), b => { b.Detection = Zone(new Vector3(50, 0, 50)); b.TeleportPoints = points; });
-        Host.Frame(50);
-        Assert.Equal(new Vector3(0, 1, 15), idle.transform.position);
+        Game.Load(30, ("Cheat4", 1));
+        var warden = Game.Get<Transform>("Warden");
+        foreach (var (frames, x, shots) in new[] { (50, 0f, 0), (60, -10f, 1), (200, 10f, 5), (400, 0f, 31) })
+        {
+            Host.Frame(frames);
+            Assert.Equal((x, shots), (warden.position.x, Shots("Warden")));
+        }
     }
 
     [Fact]
     public void UltimateWardenTeleportsToARandomPointAndPicksARandomComboAfterEachCooldown()
     {
-        Game.Load(1);
-        var points = Points("TPPoint").Select(p => p.transform.position).ToList();
-        var boss = Boss<UltimateWarden>(new Vector3(0, 1, 15), b => { });
-        int Attacks() => Game.Count("Shot") + Game.Count("Missile") + Game.Count("Big");
-        Host.Frame(150);
-        Assert.Equal((0, 0), (Game.Count("Smoke"), Game.Count("Missile") + Game.Count("Big")));
-        while (Game.Count("Smoke") == 0) Host.Frame();
-        Assert.InRange(Game.Count("Shot"), 60, 61);
-        Assert.Contains(boss.transform.position, points);
-        Host.Frame(10);
-        Assert.True(Attacks() > 60);
-        Host.Frame(1000);
-        Assert.Contains(boss.transform.position, points);
-        Assert.True(Game.Count("Smoke") >= 6);
+        Game.Load(41, ("Cheat4", 1));
+        var points = GameObject.FindGameObjectsWithTag("TPPoint").Select(p => p.transform.position).ToList();
+        var boss = Game.Get<Transform>("UltimateWarden");
+        Host.Frame(200);
+        Assert.Equal((new Vector3(0, 1, 12), 60), (boss.position, Shots("UltimateWarden")));
+        var seen = new System.Collections.Generic.HashSet<Vector3>();
+        for (int i = 0; i < 2000; i++, Host.Frame()) seen.Add(boss.position);
+        Assert.Subset(points.Append(new Vector3(0, 1, 12)).ToHashSet(), seen);
+        Assert.True(seen.Count > 2 && Shots("UltimateWarden") > 80);
     }
 
     static MissileLogic Missile(Vector3 position) => Game.Add<MissileLogic>("Rocket", position, m =>
@@ -136,24 +104,18 @@ public class EnemyTests : Checked
     [Fact]
     public void ArenaCountsEnemiesAndExplosivesAndRevealsTheFinishWithOneVictorySound()
     {
-        Game.Load(1);
-        var finish = GameObject.FindGameObjectWithTag("Finish");
-        var arena = Game.Add<ArenaInfo>("Arena", Vector3.zero, a =>
-        {
-            a.EnemyText = a.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
-            a.Finish = finish;
-            a.Victory = new AudioClip("Victory");
-        });
-        Host.Frame();
+        Game.Load(33, ("Gamemode", 1), ("Music", 1));
+        var arena = Game.Get<ArenaInfo>("ArenaInfo");
+        Assert.False(arena.Finish.activeSelf || Game.Get<AudioSource>("MusicManager").enabled);
         Assert.Equal("4", arena.EnemyText.text);
-        Assert.False(finish.activeSelf);
         foreach (var enemy in GameObject.FindGameObjectsWithTag("Enemy")) Object.Destroy(enemy);
         Host.Frame(2);
         Assert.Equal("1", arena.EnemyText.text);
         Object.Destroy(GameObject.FindGameObjectWithTag("Explosive"));
         Host.Frame(10);
-        Assert.Equal("0", arena.EnemyText.text);
-        Assert.True(finish.activeSelf);
-        Assert.Equal(1, Game.Heard("sound Victory"));
+        Assert.Equal(("0", true, 1), (arena.EnemyText.text, arena.Finish.activeSelf, Game.Heard("sound Victory")));
+        Game.Player.transform.position = new Vector3(0, 1.6f, 20);
+        Host.Frame(60);
+        Assert.Equal(34, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
     }
 }

@@ -151,13 +151,13 @@ public class MenuTests : Checked
     [Fact]
     public void EpilogueFreesTheCursorAndFadesBackToTheMenu()
     {
-        Game.Load(7);
-        var epilogue = Game.Add<Epilogue>("Epilogue", Vector3.zero, e => e.fade = e.gameObject.AddComponent<Animator>());
+        Game.Load(31);
         Cursor.lockState = CursorLockMode.Locked;
+        Host.LoadScene(31);
         Host.Frame();
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
-        epilogue.MainMenu();
-        Assert.True(epilogue.fade.GetBool("Appear"));
+        Game.Get<Epilogue>("Epilogue").MainMenu();
+        Assert.True(Game.Get<Animator>("Fade").GetBool("Appear"));
         Host.Frame(52);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }

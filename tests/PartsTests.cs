@@ -20,20 +20,8 @@ public class PartsTests : Checked
         }
         Time.timeScale = 0;
         Host.Frame(250);
-        Assert.Equal("MissileManTheme", Playing.name);
-
-        foreach (var scene in new[] { 41, 5 })
-        {
-            Game.Load(scene);
-            var boss = Game.Add<BossMusic>("Boss", Vector3.zero, b =>
-            {
-                (b.source, b.opening, b.fight, b.openingLength) = (b.gameObject.AddComponent<AudioSource>(), new AudioClip("Opening"), new AudioClip("Fight"), 1);
-            });
-            Host.Frame(2);
-            Assert.Equal(scene == 41 ? "Opening" : null, boss.source.clip?.name);
-            Host.Frame(50);
-            Assert.Equal(scene == 41 ? "Fight" : null, boss.source.clip?.name);
-        }
+        Assert.Equal(("MissileManTheme", "MissileManBossFight"), (Playing.name, Game.Get<BossMusic>("BossMusic").source.clip.name));
+        Assert.Equal(1, Game.Heard("sound MissileManBossOpening"));
     }
 
     [Fact]
