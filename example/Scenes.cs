@@ -266,9 +266,11 @@ namespace Example
             pause.DeathMenu = deathMenu;
         }
 
+        /// <summary>The death menu, hidden, in a canvas that removes itself if a death menu already shows.</summary>
         static GameObject DeathMenu()
         {
-            var menu = Make("DeathMenu", Vector3.zero, null, "DeathMenu");
+            var canvas = Add<DeathMenuDeactivate>("DeathMenuCanvas");
+            var menu = Make("DeathMenu", Vector3.zero, canvas.transform, "DeathMenu");
             menu.SetActive(false);
             return menu;
         }

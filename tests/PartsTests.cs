@@ -126,9 +126,7 @@ public class PartsTests : Checked
         Assert.True((ring.transform.up - Vector3.left).magnitude < 0.01f);
         Assert.False(col.enabled);
 
-        Game.Add<DeathMenuDeactivate>("Menu", Vector3.zero);
-        Host.Frame();
-        Assert.NotNull(GameObject.Find("Menu"));
+        Assert.NotNull(GameObject.Find("DeathMenuCanvas"));
         Game.Get<PauseManager>("PauseManager").DeathMenu.SetActive(true);
         Game.Add<DeathMenuDeactivate>("Menu2", Vector3.zero);
         Host.Frame();
