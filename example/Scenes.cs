@@ -1,6 +1,5 @@
 // The host's part for the game's scenes, which are not written: on each scene load it builds that
 // scene's objects and sets the fields that the scene would. Art and sound are blank placeholders.
-using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -292,15 +291,7 @@ namespace Example
             Enemy("Enemy1", new Vector3(0, 1, 10));
             Enemy("Enemy2", new Vector3(4, 1, 10));
 
-            var sniper = Enemy("Sniper", new Vector3(-15, 1, 0)).AddComponent<SniperEnemy>();
-            sniper.Detection = Zone();
-            sniper.Chest = Make("Chest", new Vector3(0, 0.5f, 0), sniper.transform).transform;
-            sniper.GunTransform = Make("Gun", new Vector3(0, 0, 1), sniper.Chest).transform;
-            sniper.MuzzleFlash = Make("MuzzleFlash", Vector3.zero, sniper.Chest);
-            sniper.MuzzleFlash.SetActive(false);
-            sniper.projectile = Bullet("SniperBullet", "EnemyBullet", 50);
-            sniper.ShootSound = Clip("SniperShot");
-            sniper.AttackCoolDown = 2;
+            Gunner<SniperEnemy>(Enemy("Sniper", new Vector3(-15, 1, 0))).Detection = Zone();
 
             Box(Make("Explosive", new Vector3(-4, 0.5f, 10), null, "Explosive"), Vector3.one);
             var pickup = Make("UZIPickup", new Vector3(3, 1, 3));
@@ -367,7 +358,7 @@ namespace Example
             return missile;
         }
 
-        /// <summary>Adds a shooting boss script and sets the parts that those scripts share by name.</summary>
+        /// <summary>Adds a shooting enemy's script and sets the parts that those scripts share by name.</summary>
         static T Gunner<T>(GameObject boss) where T : Component
         {
             var script = boss.AddComponent<T>();
@@ -379,7 +370,7 @@ namespace Example
             var parts = new (string, object)[]
             {
                 ("Chest", chest), ("GunTransform", Make("Gun", new Vector3(0, 0, 1), chest).transform), ("MuzzleFlash", flash),
-                ("projectile", Bullet("BossBullet", "EnemyBullet", 50)), ("Missile", Missile()), ("ExplosiveProjectile", shot),
+                ("projectile", Bullet("EnemyBullet", "EnemyBullet", 50)), ("Missile", Missile()), ("ExplosiveProjectile", shot),
                 ("Smoke", Effect("Smoke")), ("ShootSound", Clip(boss.name + "Shot")), ("AttackCoolDown", 2f)
             };
             foreach (var (field, value) in parts) typeof(T).GetField(field)?.SetValue(script, value);
