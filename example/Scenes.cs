@@ -52,10 +52,11 @@ namespace Example
 
         static AudioClip Clip(string name) => new AudioClip(name);
 
-        /// <summary>The persistent music player, made by the first scene that needs it.</summary>
-        static AudioSource Music()
+        /// <summary>The persistent music player: the menu scene holds one, any other scene makes one
+        /// when none was kept.</summary>
+        static AudioSource Music(bool held = false)
         {
-            var manager = Object.FindObjectOfType<MusicManager>();
+            var manager = held ? null : Object.FindObjectOfType<MusicManager>();
             if (manager == null)
             {
                 manager = Add<MusicManager>("MusicManager");
@@ -82,7 +83,7 @@ namespace Example
 
         static void Menu()
         {
-            var music = Music();
+            var music = Music(true);
             var camera = Make("Main Camera", new Vector3(0, 1, -10), null, "MainCamera");
             camera.AddComponent<Camera>();
 

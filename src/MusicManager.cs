@@ -15,8 +15,15 @@ public class MusicManager : MonoBehaviour
     public AudioClip SkybaseTheme;
     public AudioClip WardenTheme;
     public float OpeningLength;
+    // The manager kept from an earlier scene; a scene that holds its own replaces it, so only one plays.
+    static MusicManager kept;
     void Awake()
     {
+        if (kept != null)
+        {
+            Destroy(kept.gameObject);
+        }
+        kept = this;
         DontDestroyOnLoad(gameObject);
     }
     void Update()

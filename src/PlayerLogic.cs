@@ -77,7 +77,7 @@ public class PlayerLogic : MonoBehaviour
         }
         Vector3 move = transform.right * x + transform.forward * z;
         controller.Move(move * speed*Time.deltaTime);
-        if(Input.GetButton("Jump") && isGrounded != 0)
+        if(Input.GetButtonDown("Jump") && isGrounded != 0)
         {
             // v = sqrt(-2gh): with jumpHeight 5 and gravity -9.81 this gives about 9.9.
             velocity.y = Mathf.Sqrt(jumpHeight * -2 * gravity);
@@ -103,7 +103,7 @@ public class PlayerLogic : MonoBehaviour
         if(Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hitInfo, weapon.AttackRange))
         {
             Debug.Log(hitInfo.collider.gameObject.name);
-            Instantiate(Explosion, new Vector3(hitInfo.point.x, hitInfo.point.y+1, hitInfo.point.z), new Quaternion(0,0,0,0));
+            Instantiate(Explosion, new Vector3(hitInfo.point.x, hitInfo.point.y+1, hitInfo.point.z), Quaternion.identity);
             // Only the collider named "Player 2" takes damage; other hits just spawn the
             // explosion.
             if (hitInfo.collider.name == "Player 2")

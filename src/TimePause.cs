@@ -10,6 +10,7 @@ public class TimePause : MonoBehaviour, IPausable
 
     public void OnUnPause() {
         Debug.Log("TestPause.OnUnPause");
+        CancelInvoke("StopTime");
         Time.timeScale = timeScale;
     }
     public void OnPause() {

@@ -41,6 +41,10 @@ public class zomiebehavior : MonoBehaviour
         if (!isDead)
         {
             isDead = true;
+            if (ShowHealth)
+            {
+                BossName.SetActive(false);
+            }
             Instantiate(DeadEnemy, transform.position, transform.rotation);
             Destroy(gameObject);
         }
@@ -52,6 +56,10 @@ public class zomiebehavior : MonoBehaviour
         if (health<1 && !isDead)
         {
             isDead = true;
+            if (ShowHealth)
+            {
+                BossName.SetActive(false);
+            }
             Instantiate(DeadEnemy, transform.position, transform.rotation);
             Destroy(gameObject);
         }

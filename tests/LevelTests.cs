@@ -26,6 +26,10 @@ public class LevelTests : Checked
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         Host.Frame();
         Assert.False(canvas.enabled);
+        Game.Hold(KeyCode.Escape);
+        Game.Hold(KeyCode.Escape);
+        Host.Frame(20);
+        Assert.Equal(1, Time.timeScale);
 
         Game.Hold(KeyCode.Escape, 20);
         pause.OnUnPause();

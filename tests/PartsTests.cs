@@ -22,6 +22,11 @@ public class PartsTests : Checked
         Host.Frame(250);
         Assert.Equal(("MissileManTheme", "MissileManBossFight"), (Playing.name, Game.Get<BossMusic>("BossMusic").source.clip.name));
         Assert.Equal(1, Game.Heard("sound MissileManBossOpening"));
+        Host.LoadScene(0);
+        Host.Frame(10);
+        Host.LoadScene(7);
+        Host.Frame(10);
+        Assert.Equal(2, Game.Heard("sound Ambience"));
     }
 
     [Fact]
@@ -65,7 +70,7 @@ public class PartsTests : Checked
         float high = 0;
         for (int i = 0; i < 150; i++)
         {
-            if (i % 10 == 0 && i < 30) Game.Hold(KeyCode.Space); else Host.Frame();
+            if (i % 10 == 0 && i < 30) Game.Hold(KeyCode.Space, 3); else Host.Frame();
             high = System.Math.Max(high, logic.transform.position.y);
         }
         Assert.InRange(high, 7, 8.5f);

@@ -174,6 +174,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
     }
 
     public sealed class Coroutine

@@ -21,7 +21,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Host.down.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetButton(string buttonName) => buttonName == "Jump" && GetKey(KeyCode.Space);
+        public static bool GetButtonDown(string buttonName) => buttonName == "Jump" && GetKeyDown(KeyCode.Space);
         public static Vector3 mousePosition => Host.mousePosition;
 
         public static float GetAxis(string axisName)
