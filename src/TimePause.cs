@@ -9,12 +9,12 @@ public class TimePause : MonoBehaviour, IPausable
     public float pauseDelay = 0.3f;
 
     public void OnUnPause() {
-        Debug.Log("TestPause.OnUnPause");
+        Debug.Log("TimePause.OnUnPause");
         CancelInvoke("StopTime");
         Time.timeScale = timeScale;
     }
     public void OnPause() {
-        Debug.Log("TestPause.OnPause");
+        Debug.Log("TimePause.OnPause");
         timeScale = Time.timeScale;
         // Time stops only after pauseDelay seconds, leaving the menu animation time to play.
         Invoke("StopTime", pauseDelay);
