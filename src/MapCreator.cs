@@ -153,7 +153,7 @@ public class MapCreator : MonoBehaviour
             {
                 if (Physics.Raycast(Camera.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, 10000))
                 {
-                    Instantiate(SelectedObject, hit.point, Quaternion.Euler(0f, 0f, 0f));
+                    Instantiate(SelectedObject, hit.point, Quaternion.identity);
                 }
             }
 

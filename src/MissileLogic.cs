@@ -35,7 +35,7 @@ public class MissileLogic : MonoBehaviour
         if(CanDie && hit.GetComponent<Collider>().gameObject.tag == "EnemyBullet")
         {
             Debug.Log(hit.GetComponent<Collider>().gameObject.name);
-            Instantiate(Explosion, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(Explosion, transform.position, Quaternion.identity);
             AudioSource.PlayClipAtPoint(ExplosionNoise, transform.position);
             Destroy(gameObject);
             return;
@@ -44,7 +44,7 @@ public class MissileLogic : MonoBehaviour
         if(CanDie && !hit.GetComponent<Collider>().isTrigger && hit.GetComponent<Collider>().gameObject.tag != "Shockwave")
         {
             Debug.Log(hit.GetComponent<Collider>().gameObject.name);
-            Instantiate(Explosion, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(Explosion, transform.position, Quaternion.identity);
             AudioSource.PlayClipAtPoint(ExplosionNoise, transform.position);
             Destroy(gameObject);
         }

@@ -80,7 +80,7 @@ public class PlayerBullet : MonoBehaviour
 
             
             // The impact effect spawns with no rotation, whatever the bullet's direction.
-            Instantiate(Impact, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(Impact, transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
 
