@@ -16,11 +16,11 @@ public class ArenaInfo : MonoBehaviour
     {
 
         // Explosives count as enemies, so every one must be gone before the level is won.
-        float a = GameObject.FindGameObjectsWithTag("Enemy").Length + GameObject.FindGameObjectsWithTag("Explosive").Length;
+        float enemiesLeft = GameObject.FindGameObjectsWithTag("Enemy").Length + GameObject.FindGameObjectsWithTag("Explosive").Length;
 
-        EnemyText.text = a.ToString();
+        EnemyText.text = enemiesLeft.ToString();
 
-        if (a == 0)
+        if (enemiesLeft == 0)
         {
             Finish.SetActive(true);
             AudioSource.PlayClipAtPoint(Victory, GameObject.FindGameObjectWithTag("MainCamera").transform.position);

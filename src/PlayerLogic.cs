@@ -10,7 +10,7 @@ public class PlayerLogic : MonoBehaviour
     public Transform groundCheck;
     public LayerMask groundMask;
     Vector3 velocity;
-    float isGrounded;
+    float jumpsLeft;
 
     public float speed = 10;
     public float gravity = -9.81f;
@@ -58,9 +58,9 @@ public class PlayerLogic : MonoBehaviour
             DoAttack();
         }
         AttackTimer += Time.deltaTime;
-        // isGrounded counts remaining jumps: 2 after touching Ground, so this allows a double
+        // jumpsLeft is 2 after touching Ground, so this allows a double
         // jump.
-        if(isGrounded == 2 && velocity.y <0)
+        if(jumpsLeft == 2 && velocity.y <0)
         {
             velocity.y = -2f;
         }
@@ -77,11 +77,11 @@ public class PlayerLogic : MonoBehaviour
         }
         Vector3 move = transform.right * x + transform.forward * z;
         controller.Move(move * speed*Time.deltaTime);
-        if(Input.GetButtonDown("Jump") && isGrounded != 0)
+        if(Input.GetButtonDown("Jump") && jumpsLeft != 0)
         {
             // v = sqrt(-2gh): with jumpHeight 5 and gravity -9.81 this gives about 9.9.
             velocity.y = Mathf.Sqrt(jumpHeight * -2 * gravity);
-            isGrounded -= 1;
+            jumpsLeft -= 1;
         }
         velocity.y += gravity * Time.deltaTime;
         controller.Move(velocity*Time.deltaTime);
@@ -90,7 +90,7 @@ public class PlayerLogic : MonoBehaviour
     {
         if(hit.gameObject.tag == "Ground")
         {
-            isGrounded = 2;
+            jumpsLeft = 2;
         }
     }
     void DoAttack()

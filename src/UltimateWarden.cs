@@ -46,10 +46,10 @@ public class UltimateWarden : MonoBehaviour
     }
 
     void SelectCombo() {
-        // Random.Range with ints excludes the top value, so ran is 0, 1 or 2. Smoke appears at the
+        // Random.Range with ints excludes the top value, so point is 0, 1 or 2. Smoke appears at the
         // old spot, then at the new one.
-        int ran = Random.Range(0, 3);              Instantiate(Smoke,transform.position,transform.rotation);
-        transform.position = TeleportPoints[ran].transform.position;             Instantiate(Smoke,transform.position,transform.rotation);
+        int point = Random.Range(0, 3);              Instantiate(Smoke,transform.position,transform.rotation);
+        transform.position = TeleportPoints[point].transform.position;             Instantiate(Smoke,transform.position,transform.rotation);
 
     
         // Each of the three combos is equally likely, and a combo may repeat.
