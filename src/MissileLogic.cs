@@ -27,9 +27,6 @@ public class MissileLogic : MonoBehaviour
         // Speed is units per physics step, not per second.
         transform.Translate(0, 0, Speed);
     }
-    /// <summary>
-    /// Arms after 0.2 s so the missile does not blow up on its launcher.
-    /// </summary>
     void OnTriggerEnter(Collider hit)
     {
         if(CanDie && hit.GetComponent<Collider>().gameObject.tag == "EnemyBullet")
@@ -49,6 +46,9 @@ public class MissileLogic : MonoBehaviour
             Destroy(gameObject);
         }
     }
+    /// <summary>
+    /// Arms after 0.2 s so the missile does not blow up on its launcher.
+    /// </summary>
     IEnumerator Cooldown()
     {
         yield return new WaitForSeconds(0.2f);
