@@ -278,7 +278,6 @@ namespace Example
         /// <summary>What every level, arena and boss scene holds: ground, player, death menu and pause.</summary>
         static global::Player Stage()
         {
-            Music();
             Ground();
             var deathMenu = DeathMenu();
             var player = Player(deathMenu).GetComponent<global::Player>();
@@ -423,7 +422,6 @@ namespace Example
 
         static void Creator()
         {
-            Music();
             Ground();
             var deathMenu = DeathMenu();
             var player = Player(deathMenu);
